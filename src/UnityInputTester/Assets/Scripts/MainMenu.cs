@@ -53,12 +53,12 @@ public class MainMenu : MonoBehaviour {
                 break;
             }
         }
+        StopAllCoroutines();
         if (btnId == tabButtons.Length || btnId >= _joysticks.Length)
         {
             return;
         }
 
-        StopAllCoroutines();
         StartCoroutine(PollJoystick(btnId));
     }
 
