@@ -58,4 +58,21 @@ public class MainMenuTests
         Program.StartMenu().OnExit();
         Assert.True(Application.isQuitting);
     }
+
+    [Fact]
+    public void JoysticksConnectedAfterStartAppear()
+    {
+        var menu = Program.StartMenu();
+        Input.joystickNames = ["Pad B"];
+        menu.RunFrame(1f);
+        Assert.Contains("1. Pad B", menu.labelDetails.text);
+        Assert.True(menu.tabButtons[0].interactable);
+
+        menu.OnShowTabButtonInfo(menu.tabButtons[0]);
+        Input.joystickNames = ["Pad B", "Pad C"];
+        menu.RunFrame(1f);
+        Assert.True(menu.tabButtons[1].interactable);
+        Assert.Equal("Pad C", Caption(menu, 1));
+        Assert.StartsWith("Joystick 1: Pad B", menu.labelDetails.text);
+    }
 }

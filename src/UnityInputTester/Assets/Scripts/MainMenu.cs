@@ -38,6 +38,7 @@ public class MainMenu : MonoBehaviour {
     public void OnShowJoystickSummary()
     {
         StopAllCoroutines();
+        StartCoroutine(_PollForJoysticks());
         _currentDisplay = -1;
         labelDetails.text = _joystickList;
     }
@@ -54,6 +55,7 @@ public class MainMenu : MonoBehaviour {
             }
         }
         StopAllCoroutines();
+        StartCoroutine(_PollForJoysticks());
         if (btnId == tabButtons.Length || btnId >= _joysticks.Length)
         {
             return;
