@@ -52,8 +52,8 @@ public static class Program
                 case "joysticks": Input.joystickNames = arg.Length > 0 ? arg.Split('|') : []; break;
                 case "press": Input.pressedButtons.Add(arg); break;
                 case "release": Input.pressedButtons.Remove(arg); break;
-                case "axis": Input.axes[arg.Split(' ')[0]] = float.Parse(arg.Split(' ')[1]); break;
-                case "wait": for (float t = Frame; t < float.Parse(arg); t += Frame) menu.RunFrame(Frame); break;
+                case "axis": var axis = arg.Split(' '); Input.axes[axis[0]] = float.Parse(axis[1]); break;
+                case "wait": for (float t = Frame, end = float.Parse(arg); t < end; t += Frame) menu.RunFrame(Frame); break;
                 case "tab": menu.OnShowTabButtonInfo(menu.tabButtons[int.Parse(arg) - 1]); break;
                 case "summary": menu.OnShowJoystickSummary(); break;
                 case "exit": menu.OnExit(); break;
