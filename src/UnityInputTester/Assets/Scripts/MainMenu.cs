@@ -27,7 +27,7 @@ public class MainMenu : MonoBehaviour {
     private void Start()
     {
         labelDetails.text = "Detecting joysticks...";
-        StartCoroutine(_PollForJoysticks());
+        StartCoroutine(PollForJoysticks());
 
         buttonShowJoystickList.Select();
         OnShowJoystickSummary();
@@ -38,7 +38,7 @@ public class MainMenu : MonoBehaviour {
     public void OnShowJoystickSummary()
     {
         StopAllCoroutines();
-        StartCoroutine(_PollForJoysticks());
+        StartCoroutine(PollForJoysticks());
         _currentDisplay = -1;
         labelDetails.text = _joystickList;
     }
@@ -55,7 +55,7 @@ public class MainMenu : MonoBehaviour {
             }
         }
         StopAllCoroutines();
-        StartCoroutine(_PollForJoysticks());
+        StartCoroutine(PollForJoysticks());
         if (btnId == tabButtons.Length || btnId >= _joysticks.Length)
         {
             return;
@@ -69,7 +69,7 @@ public class MainMenu : MonoBehaviour {
         Application.Quit();
     }
 
-    private IEnumerator _PollForJoysticks()
+    private IEnumerator PollForJoysticks()
     {
         var sb = new StringBuilder();
 
